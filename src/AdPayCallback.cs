@@ -9,6 +9,9 @@ using UnityEngine;
 /// </summary> 
 public partial class AdPayCallback : MonoBehaviour
 {
+    private static AdPayCallback mInstance;
+    private Action<String> callback;
+
     // Use this for initialization
     void Awake()
     {

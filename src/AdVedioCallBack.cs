@@ -11,6 +11,15 @@ using UnityEngine;
 /// </summary>
 public partial class AdVedioCallBack : MonoBehaviour
 {
+    private static AdVedioCallBack mInstance;
+    private Action callback;
+    public float normalDelay = 2f;
+    public float overDelay = 3f;
+    private float timeAtPauseStart;
+    private bool isPause;
+    private static int watchAdNum;
+    private static int targetNum;
+
     public static AdVedioCallBack Instance
     {
         get { return mInstance; }
