@@ -139,10 +139,9 @@ public class Evledex4Unity
     /// </summary>
     public void AndroidFullAd(string type)
     {
-        // A stored "RemoveAdSafeLock" of 1 suppresses every full-screen ad, including the timed
-        // ones started from AdVedioCallBack. SetAdFree writes a different key, "IS_ADS_FREE",
-        // which this check does not read.
-        if (PlayerPrefs.GetInt("RemoveAdSafeLock", 0) == 1)
+        // A stored "IS_ADS_FREE" of 1, written by SetAdFree, suppresses every full-screen ad,
+        // including the timed ones started from AdVedioCallBack.
+        if (PlayerPrefs.GetInt("IS_ADS_FREE", 0) == 1)
         {
             Debug.Log("+++ FullAd: " + type + " is Free");
             return;
