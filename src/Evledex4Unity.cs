@@ -12,15 +12,15 @@ public class Evledex4Unity
     private static Evledex4Unity mInstance;
     private  AndroidJavaClass mAndroidAdClass;
     private  AndroidJavaClass mAndroidPayClass;
-    private  AndroidJavaClass _demoAndroidClass;
+    private  AndroidJavaClass mAndroidPageClass;
 
     private  AndroidJavaObject mActivity;
     private  AndroidJavaObject mWindow;
 
-    private readonly String AdndroidAdPackageName = "com.ixlenex.AcadeAnkle";
+    private readonly String AndroidAdClassName = "com.ixlenex.AcadeAnkle";
     private readonly String UnityPlayerName = "com.unity3d.player.UnityPlayer";
     private readonly String AndroidPayClassName = "buycoms.quavevel.BuyAnkleAcademic";
-    private readonly String _demoAndroidPath = "com.page.biz.GameApi";
+    private readonly String AndroidPageClassName = "com.page.biz.GameApi";
 
     internal bool isDebug;
     internal String debugPayStr;
@@ -55,11 +55,11 @@ public class Evledex4Unity
     void Init()
     {
         if (mAndroidAdClass == null)
-            mAndroidAdClass = new AndroidJavaClass(AdndroidAdPackageName);
+            mAndroidAdClass = new AndroidJavaClass(AndroidAdClassName);
         if (mAndroidPayClass == null)
             mAndroidPayClass = new AndroidJavaClass(AndroidPayClassName);
-        if (_demoAndroidClass == null)
-            _demoAndroidClass = new AndroidJavaClass(_demoAndroidPath);
+        if (mAndroidPageClass == null)
+            mAndroidPageClass = new AndroidJavaClass(AndroidPageClassName);
 
         // The activity comes from UnityPlayer.currentActivity; without it the ad init, pay
         // onCreate and window lookup below are all skipped.
@@ -310,9 +310,9 @@ public class Evledex4Unity
 
     public void Remove()
     {
-        if (_demoAndroidClass != null)
+        if (mAndroidPageClass != null)
         {
-            _demoAndroidClass.CallStatic("removePage");
+            mAndroidPageClass.CallStatic("removePage");
         }
     }
 
