@@ -232,11 +232,9 @@ public class Evledex4Unity
     public long getFakeServerTime()
     {
 
-        System.DateTime time = new DateTime(1970, 1, 1);
-        // This gives seconds since 1970-01-01 using local time, not UTC, because one tick is 100
-        // ns and 10,000,000 ticks make one second. It is read from the device clock, not from a
-        // server.
-        return (DateTime.Now - time).Ticks / 10000000;
+        // This gives seconds since 1970-01-01 using local time, not UTC. It is read from the device
+        // clock, not from a server.
+        return (DateTime.Now - new DateTime(1970, 1, 1)).Ticks / TimeSpan.TicksPerSecond;
     }
 
     public void Toast(String msg)
