@@ -245,8 +245,7 @@ public class Evledex4Unity
 
     public void ShowVideoRewardDlg(int gold)
     {
-        String Msg = String.Format("Congratulations! Get a double rewards, Gold: {0}", gold);
-        Toast(Msg);
+        Toast(String.Format("Congratulations! Get a double rewards, Gold: {0}", gold));
     }
 
     public void ShowVideoIcon(string imgName, string position, int x, int y, int w, int h, bool animation)
@@ -329,10 +328,9 @@ public class Evledex4Unity
 
     public void LogGOsChildsName(GameObject go)
     {
-        Transform[] temp = go.GetComponentsInChildren<Transform>();
         string s = "+++ GameObject " + go.name + " has childs as follow: ";
 
-        foreach (Transform item in temp)
+        foreach (Transform item in go.GetComponentsInChildren<Transform>())
         {
 
             s += "\n" + item.name;
@@ -350,10 +348,9 @@ public class Evledex4Unity
     {
         // GetComponentsInChildren includes go itself and only active children, so go can match a
         // name and inactive children are never hidden.
-        Transform[] temp = go.GetComponentsInChildren<Transform>();
         string s = "+++ GameObject " + go.name + " has childs as follow: ";
 
-        foreach (Transform item in temp)
+        foreach (Transform item in go.GetComponentsInChildren<Transform>())
         {
             for (int i = 0; i < names.Length; i++)
                 if (names[i] == item.name)
